@@ -9,14 +9,10 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using GameStateManagement;
-using Left4Donut.Menu.TextEntry;
-using Left4Donut.Menu;
 using Left4Donut.Shadow;
 using DynamicShadows;
 using Left4Donut.Effects;
 using Avatar_Jetpack.GameScreens.MenuScreens;
-using Left4Donut.Light;
 using KiloWatt.Runtime.Support;
 
 namespace Avatar_Jetpack

@@ -23,6 +23,12 @@ namespace Avatar_Jetpack
         public int level = 1;
         public bool Survivial = false;
 
+        /// <summary>
+        /// A level is NumberOfScreens slices of MapWidth world units: 20 x 1280 = 25600.
+        /// </summary>
+        public int NumberOfScreens = 20;
+        public int MapWidth = 1280;
+
         public void Update()
         {
             // The previous state must be copied before polling, or edge detection would compare a

@@ -68,11 +68,11 @@ namespace Left4Donut
                         {
                             // The swap happens only while the screen is fully covered, so the cut
                             // is never seen.
-                            Game1.ChangeScreen(next);
+                            Avatar_Jetpack.MenuScreen.ChangeScreen(next);
                         }
                         else
                         {
-                            Game1.LastScreen();
+                            Avatar_Jetpack.MenuScreen.LastScreen();
                         }
                     }
                 }

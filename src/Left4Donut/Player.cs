@@ -6,7 +6,6 @@ using Avatar_Jetpack;
 using Microsoft.Xna.Framework.Input;
 using ParticleEffects;
 using Left4Donut;
-using Game1;
 using DynamicShadows;
 
 namespace Left4Donut

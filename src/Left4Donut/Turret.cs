@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using DynamicShadows;
-using Left4Donut.Game1;
 using Left4Donut.Shadow;
 using Avatar_Jetpack;
 

@@ -25,7 +25,7 @@ namespace Left4Donut.Effects
             // The target matches the back buffer size and format so the baked texture can be drawn
             // full-screen.
             BackgroundRender = new RenderTarget2D(device, (int)(pp.BackBufferWidth), (int)(pp.BackBufferHeight),
-                1, device.DisplayMode.Format, device.DepthStencilBuffer.MultiSampleType, device.PresentationParameters.MultiSampleQuality);
+                false, device.DisplayMode.Format, DepthFormat.None, pp.MultiSampleCount, RenderTargetUsage.PreserveContents);
         }
 
         public void LoadContent(GraphicsDevice device, ContentManager Content)

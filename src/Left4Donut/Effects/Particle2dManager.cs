@@ -10,9 +10,7 @@ using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
 
 using Avatar_Jetpack;
-using Avatar_Jetpack.Collectables;
 using ParticleEffects;
-using Avatar_Jetpack.Players;
 using Avatar_Jetpack.GameScreens.MenuScreens;
 #endregion
 

@@ -39,9 +39,9 @@ namespace Left4Donut.Effects
             PresentationParameters pp = device.PresentationParameters;
 
             BackgroundRender = new RenderTarget2D(device, pp.BackBufferWidth,
-        pp.BackBufferHeight, 1, device.DisplayMode.Format,
-        device.DepthStencilBuffer.MultiSampleType,
-        device.PresentationParameters.MultiSampleQuality);
+        pp.BackBufferHeight, false, device.DisplayMode.Format,
+        DepthFormat.None,
+        pp.MultiSampleCount, RenderTargetUsage.PreserveContents);
 
         }
         #endregion

@@ -1,5 +1,5 @@
 using Left4Donut;
-using Left4Donut.Game1;
+using static Left4Donut.Game1;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;

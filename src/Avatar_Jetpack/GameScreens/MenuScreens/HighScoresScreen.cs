@@ -1,6 +1,6 @@
 using System;
 using Left4Donut;
-using Left4Donut.Game1;
+using static Left4Donut.Game1;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Left4Donut;
-using Left4Donut.Game1;
+using static Left4Donut.Game1;
 using Microsoft.Xna.Framework.Input;
 namespace Avatar_Jetpack.GameScreens.MenuScreens
 {
