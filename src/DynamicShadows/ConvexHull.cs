@@ -1,14 +1,103 @@
-// PLACEHOLDER: to be written (issue 5)
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
 namespace DynamicShadows
 {
+    /// <summary>
+    /// A convex outline that casts a shadow away from a light. Points are relative to Position,
+    /// and both are in screen space, like the lights.
+    /// </summary>
     public class ConvexHull
     {
+        #region Shared Members
+
+        static GraphicsDevice device;
+        static BasicEffect effect;
+
+        /// <summary>
+        /// Every hull draws through one effect that maps screen pixels straight onto the back
+        /// buffer, so it must be set up before the first hull draws.
+        /// </summary>
+        public static void InitializeStaticMembers(GraphicsDevice graphicsDevice)
+        {
+            device = graphicsDevice;
+            effect = new BasicEffect(device);
+            effect.VertexColorEnabled = true;
+            effect.Projection = Matrix.CreateOrthographicOffCenter(0, device.PresentationParameters.BackBufferWidth,
+                device.PresentationParameters.BackBufferHeight, 0, 0, -1);
+        }
+
+        #endregion
+
+        #region Members
+
         public Vector2 Position;
-        public static void InitializeStaticMembers(GraphicsDevice device) { }
-        public ConvexHull(GraphicsDevice device, Vector2[] points, Color color, Vector2 position) { }
-        public void DrawShadows(LightSource light) { }
+
+        Vector2[] points;
+        Vector2 center;
+        Color color;
+        // Two triangles for every edge that can face away from the light.
+        VertexPositionColor[] vertices;
+
+        #endregion
+
+        public ConvexHull(GraphicsDevice device, Vector2[] points, Color color, Vector2 position)
+        {
+            this.points = points;
+            this.color = color;
+            Position = position;
+
+            // Any point inside the hull tells which side of an edge is the inside.
+            for (int i = 0; i < points.Length; i++)
+            {
+                center += points[i];
+            }
+            center /= points.Length;
+
+            vertices = new VertexPositionColor[points.Length * 6];
+        }
+
+        #region Draw
+
+        /// <summary>
+        /// Draws the shadow cast away from the light: each edge that faces away from it is
+        /// stretched away from the light by the light's range, and filled in the hull's colour.
+        /// </summary>
+        public void DrawShadows(LightSource light)
+        {
+            int count = 0;
+            for (int i = 0; i < points.Length; i++)
+            {
+                Vector2 a = Position + points[i];
+                Vector2 b = Position + points[(i + 1) % points.Length];
+                Vector2 normal = new Vector2(b.Y - a.Y, a.X - b.X);
+
+                // The edge faces away from the light when the light is on the inside of it.
+                float lightSide = Vector2.Dot(normal, light.Position - a);
+                float insideSide = Vector2.Dot(normal, Position + center - a);
+                if (lightSide * insideSide < 0)
+                    continue;
+
+                Vector2 farA = a + Vector2.Normalize(a - light.Position) * light.Range;
+                Vector2 farB = b + Vector2.Normalize(b - light.Position) * light.Range;
+
+                vertices[count++] = new VertexPositionColor(new Vector3(a, 0), color);
+                vertices[count++] = new VertexPositionColor(new Vector3(b, 0), color);
+                vertices[count++] = new VertexPositionColor(new Vector3(farB, 0), color);
+                vertices[count++] = new VertexPositionColor(new Vector3(a, 0), color);
+                vertices[count++] = new VertexPositionColor(new Vector3(farB, 0), color);
+                vertices[count++] = new VertexPositionColor(new Vector3(farA, 0), color);
+            }
+            if (count == 0)
+                return;
+
+            device.BlendState = BlendState.NonPremultiplied;
+            device.DepthStencilState = DepthStencilState.None;
+            device.RasterizerState = RasterizerState.CullNone;
+            effect.CurrentTechnique.Passes[0].Apply();
+            device.DrawUserPrimitives(PrimitiveType.TriangleList, vertices, 0, count / 3);
+        }
+
+        #endregion
     }
 }
