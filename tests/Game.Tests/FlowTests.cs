@@ -1,0 +1,209 @@
+using Avatar_Jetpack;
+using Avatar_Jetpack.GameScreens.MenuScreens;
+using Left4Donut;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The jobs the screens of the first commit do on their own: menu, credits, pause, stats,
+    /// survival, the buy screen and the exit.
+    /// </summary>
+    [Collection("Game")]
+    public class FlowTests
+    {
+        GameFixture game;
+
+        public FlowTests(GameFixture game)
+        {
+            this.game = game;
+        }
+
+        [Fact]
+        public void MenuSelectionWrapsOpensTheEntryAndBackReturnsToTheIntroStory()
+        {
+            game.NewMenu();
+            game.Press(Buttons.DPadUp);      // wraps to Exit Game
+            game.Press(Buttons.DPadDown);    // wraps back to Enter Epicness
+            game.Press(Buttons.DPadDown);    // Survival Epicness: in trial it is sold on the buy screen
+            game.Press(Buttons.A);
+            game.Await(Game1.buyScreen);
+            Assert.False(BuyScreen.QuitMode);
+
+            game.NewMenu();
+            game.Press(Buttons.Back);
+            game.Await(Game1.introMovie);
+        }
+
+        [Fact]
+        public void MusicCreditsOpenFromTheMenuAndBReturns()
+        {
+            MainMenuScreen menu = game.NewMenu();
+            game.Press(Buttons.DPadDown);
+            game.Press(Buttons.DPadDown);
+            game.Press(Buttons.DPadDown);
+            game.Press(Buttons.A);
+            game.Await(Game1.musicScreen);
+
+            game.Press(Buttons.B);
+            game.Await(menu);
+        }
+
+        [Fact]
+        public void StartPausesALevelBResumesAndBackLeavesForTheLoseScreen()
+        {
+            StartStory();
+            game.Press(Buttons.Start);
+            Assert.True(MainGame.Paused);
+            game.Press(Buttons.B);
+            Assert.False(MainGame.Paused);
+
+            game.Press(Buttons.Start);
+            game.Press(Buttons.Back);
+            game.Await(Game1.stats);
+        }
+
+        [Fact]
+        public void BackLeavesAPausedSurvivalRoundForTheMenu()
+        {
+            StartSurvival();
+            game.Press(Buttons.Start);
+            Assert.True(SurvivalGame.Paused);
+            game.Press(Buttons.Back);
+            game.Await(Game1.MainMenuScreen);
+        }
+
+        [Fact]
+        public void AControllerThatDisconnectsPausesTheLevel()
+        {
+            StartStory();
+            try
+            {
+                game.Pad.Detach();
+                game.Frame(2);
+                Assert.True(MainGame.Paused);
+            }
+            finally
+            {
+                VirtualGamePad.One = VirtualGamePad.Attach();
+                game.Frame(2);
+            }
+        }
+
+        [Fact]
+        public void StatsScreenReturnsToTheMenuAfterALossAndStartsTheNextLevelAfterAWin()
+        {
+            StartStory();
+            Game1.stats.GenerateLoseText(MainGame.Players);
+            game.Show(Game1.stats);
+            game.Press(Buttons.A);
+            game.Await(Game1.MainMenuScreen);
+
+            StartStory();
+            Game1.stats.GenerateWinText(MainGame.Players);
+            game.Show(Game1.MainGameScreen, Game1.stats);
+            game.Press(Buttons.A);
+            game.Await(Game1.MainGameScreen);
+            Assert.Equal(2, Game1.GameHelper.level);
+            Assert.Same(game.Game.Content.Load<Texture2D>("World/Background2"), BackgroundManager.ActiveBackground);
+        }
+
+        [Fact]
+        public void YOnTheStatsScreenOpensTheHighScoresOutsideSurvival()
+        {
+            StartStory();
+            Game1.stats.GenerateWinText(MainGame.Players);
+            game.Show(Game1.stats);
+            game.Press(Buttons.Y);
+            game.Await(Game1.HSScreen);
+        }
+
+        [Fact]
+        public void SurvivalIsOfferedOutsideTrialAndARoundCountsTeamKillsUntilAllFourAreDown()
+        {
+            Guide.IsTrialMode = false;
+            try
+            {
+                game.NewMenu();
+                game.Press(Buttons.DPadDown);
+                game.Press(Buttons.A);
+                game.Await(Game1.sPlayerScreen);
+                Assert.True(Game1.GameHelper.Survivial);
+            }
+            finally
+            {
+                Guide.IsTrialMode = true;
+            }
+
+            StartSurvival();
+            FatPerson enemy = new FatPerson(MainGame.Players[0].Position + new Vector2(0, 2000), 0, FatPerson.FatPersonState.idle);
+            enemy.health = -1;
+            MainGame.FatManager.FatPeople.Add(enemy);
+            int kills = SurvivalGame.KillCount;
+            game.Frame();
+            Assert.Equal(kills + 1, SurvivalGame.KillCount);
+
+            foreach (Player player in MainGame.Players)
+                player.PlayerDown = true;
+            game.Await(Game1.stats);
+        }
+
+        [Fact]
+        public void TheBuyScreenAsksForALiveProfileEndsTheGameInQuitModeAndBReturns()
+        {
+            MainMenuScreen menu = game.NewMenu();
+            game.Press(Buttons.DPadUp);
+            game.Press(Buttons.A);
+            game.Await(Game1.buyScreen);
+            Assert.True(BuyScreen.QuitMode);
+
+            Guide.LastMessageBoxTitle = null;
+            game.Press(Buttons.X);
+            Assert.Equal("Xbox LIVE Account Required", Guide.LastMessageBoxTitle);
+
+            game.Press(Buttons.A);
+            Assert.True(game.Game.TakeExit());
+            Game1.buyScreen.Quit = false;
+
+            game.Press(Buttons.B);
+            game.Await(menu);
+        }
+
+        [Fact]
+        public void ExitGameOutsideTrialEndsTheGame()
+        {
+            Guide.IsTrialMode = false;
+            try
+            {
+                game.NewMenu();
+                game.Press(Buttons.DPadUp);
+                game.Press(Buttons.A);
+                Assert.True(game.Game.TakeExit());
+            }
+            finally
+            {
+                Guide.IsTrialMode = true;
+            }
+        }
+
+        void StartStory()
+        {
+            Game1.GameHelper.Survivial = false;
+            MainGame.FirstRun = true;
+            game.Show(Game1.MainGameScreen);
+            game.Frame(2);
+        }
+
+        void StartSurvival()
+        {
+            Game1.GameHelper.Survivial = true;
+            SurvivalGame.FirstRun = true;
+            game.Show(Game1.survivalGame);
+            game.Frame(2);
+        }
+    }
+}
