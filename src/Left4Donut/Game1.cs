@@ -27,7 +27,7 @@ namespace Left4Donut
 
         #region Screens
         public static IntroMovie introMovie;
-        public static GameScreen MainMenuScreen;
+        public static MainMenuScreen MainMenuScreen;
         public static SelectPlayerScreen sPlayerScreen;
         public static MainGame MainGameScreen;
         public static SurvivalGame survivalGame;
@@ -42,6 +42,7 @@ namespace Left4Donut
         /// </summary>
         MenuScreen Screens;
         FadeTransition Fade;
+        bool TitleShown = false;
         #endregion
 
         public Game1()
@@ -52,6 +53,9 @@ namespace Left4Donut
             Content.RootDirectory = "Content";
         }
 
+        /// <summary>
+        /// Loads what the title screen needs and shows it; the rest loads once the title is up.
+        /// </summary>
         protected override void LoadContent()
         {
             VirtualGamePad.AttachIfNoneConnected();
@@ -62,6 +66,19 @@ namespace Left4Donut
             new Notification(GlobalResourceLibrary.Font);
             new SoundManager(Content);
             Fade = new FadeTransition(Content);
+
+            // The title screen fades the intro's characters.
+            introMovie = new IntroMovie();
+            introMovie.LoadContent(Content);
+            IntroScreen intro = new IntroScreen();
+            intro.LoadContent(Content);
+
+            Screens = new MenuScreen();
+            MenuScreen.ChangeScreen(intro);
+        }
+
+        void LoadScreens()
+        {
             TheStore = new Store();
             HSManager = new HighScoreManager();
             HSManager.Initilize(this);
@@ -71,8 +88,8 @@ namespace Left4Donut
             MainGameScreen = new MainGame();
             MainGameScreen.LoadContent(Content);
 
-            introMovie = new IntroMovie();
-            introMovie.LoadContent(Content);
+            MainMenuScreen = new MainMenuScreen();
+            MainMenuScreen.LoadContent(Content);
             sPlayerScreen = new SelectPlayerScreen();
             sPlayerScreen.LoadContent(Content);
             survivalGame = new SurvivalGame();
@@ -88,19 +105,14 @@ namespace Left4Donut
             Dordatix = new VelleVexScreen();
             Dordatix.LoadContent(Content);
 
-            Screens = new MenuScreen();
-            Screens.LoadContent(Content);
-            MainMenuScreen = MenuScreen.MMScreen;
-
-            IntroScreen intro = new IntroScreen();
-            intro.LoadContent(Content);
-            MenuScreen.ChangeScreen(intro);
-
             EverythingLoaded = true;
         }
 
         protected override void Update(GameTime gameTime)
         {
+            if (!EverythingLoaded && TitleShown)
+                LoadScreens();
+
             VirtualGamePad.Update(Keyboard.GetState());
             GameHelper.Update();
 
@@ -117,6 +129,7 @@ namespace Left4Donut
             GraphicsDevice.Clear(Color.Black);
             Screens.Draw(gameTime, spriteBatch);
             Fade.Draw(spriteBatch);
+            TitleShown = true;
 
             base.Draw(gameTime);
         }

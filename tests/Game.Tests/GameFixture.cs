@@ -19,6 +19,7 @@ namespace Game.Tests
     {
         public TestGame Game;
         public GameScreen StartScreen;
+        public bool LoadedBeforeTitle;
 
         public GameFixture()
         {
@@ -26,6 +27,7 @@ namespace Game.Tests
             Game = new TestGame();
             Game.RunOneFrame();
             StartScreen = MenuScreen.MenuScreenStack.Peek();
+            LoadedBeforeTitle = Game1.EverythingLoaded;
             VirtualGamePad.FromKeyboard = false;
             Frame();
         }

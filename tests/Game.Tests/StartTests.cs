@@ -18,6 +18,7 @@ namespace Game.Tests
         public void LoadsEverythingShowsTheTitleThenFadesIntoTheIntroStory()
         {
             Assert.IsType<IntroScreen>(game.StartScreen);
+            Assert.False(game.LoadedBeforeTitle);
             Assert.True(Game1.EverythingLoaded);
 
             game.Show(game.StartScreen);
