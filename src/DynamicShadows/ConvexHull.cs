@@ -1,3 +1,4 @@
+using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -61,7 +62,7 @@ namespace DynamicShadows
 
         /// <summary>
         /// Draws the shadow cast away from the light: each edge that faces away from it is
-        /// stretched away from the light by the light's range, and filled in the hull's colour.
+        /// stretched away from the light to the edge of its range, and filled in the hull's colour.
         /// </summary>
         public void DrawShadows(LightSource light)
         {
@@ -78,8 +79,8 @@ namespace DynamicShadows
                 if (lightSide * insideSide < 0)
                     continue;
 
-                Vector2 farA = a + Vector2.Normalize(a - light.Position) * light.Range;
-                Vector2 farB = b + Vector2.Normalize(b - light.Position) * light.Range;
+                Vector2 farA = Stretch(a, light);
+                Vector2 farB = Stretch(b, light);
 
                 vertices[count++] = new VertexPositionColor(new Vector3(a, 0), color);
                 vertices[count++] = new VertexPositionColor(new Vector3(b, 0), color);
@@ -96,6 +97,16 @@ namespace DynamicShadows
             device.RasterizerState = RasterizerState.CullNone;
             effect.CurrentTechnique.Passes[0].Apply();
             device.DrawUserPrimitives(PrimitiveType.TriangleList, vertices, 0, count / 3);
+        }
+
+        /// <summary>
+        /// Moves a point straight away from the light until it is the light's range from it; a
+        /// point already out of range stays where it is.
+        /// </summary>
+        Vector2 Stretch(Vector2 point, LightSource light)
+        {
+            float distance = Vector2.Distance(point, light.Position);
+            return point + Vector2.Normalize(point - light.Position) * Math.Max(light.Range - distance, 0);
         }
 
         #endregion

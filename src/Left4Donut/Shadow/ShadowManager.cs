@@ -8,8 +8,8 @@ using DynamicShadows;
 namespace Left4Donut.Shadow
 {
     /// <summary>
-    /// Renders each frame's light map before the scene is drawn, then casts the hulls' shadows
-    /// over the scene and darkens whatever no light reaches.
+    /// Renders each frame's light map before the scene is drawn, with the hulls' shadows cut out
+    /// of the players' lights, then lays it over the scene so whatever no light reaches is dark.
     /// </summary>
     public class ShadowManager
     {
@@ -24,15 +24,11 @@ namespace Left4Donut.Shadow
 
         GraphicsDevice device;
         RenderTarget2D lightMap;
+        // One player's light and the shadows cast from it, before it is added to the light map.
+        RenderTarget2D playerLight;
 
         // Scene colour times light map colour: unlit areas take the ambient colour's darkness.
         BlendState multiply;
-
-        // The players' lights of the last light map, which the hulls cast their shadows from.
-        List<LightSource> lights = new List<LightSource>();
-
-        // Only a level has world objects to cast shadows.
-        bool worldShadows = false;
 
         #endregion
 
@@ -42,7 +38,10 @@ namespace Left4Donut.Shadow
         {
             this.device = device;
             PresentationParameters pp = device.PresentationParameters;
-            lightMap = new RenderTarget2D(device, pp.BackBufferWidth, pp.BackBufferHeight);
+            // The light map is left for each player's light and taken up again afterwards.
+            lightMap = new RenderTarget2D(device, pp.BackBufferWidth, pp.BackBufferHeight, false,
+                SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
+            playerLight = new RenderTarget2D(device, pp.BackBufferWidth, pp.BackBufferHeight);
 
             multiply = new BlendState();
             multiply.ColorSourceBlend = Blend.Zero;
@@ -63,20 +62,28 @@ namespace Left4Donut.Shadow
         #region Light Maps
 
         /// <summary>
-        /// A level: the players' lights, the world objects' lights and the special enemies' lights.
+        /// A level: the players' lights, shadowed by the enemies and the world, then the world
+        /// objects' lights and the special enemies' lights.
         /// </summary>
         public void DrawLightmap(SpriteBatch sprite, List<Player> players)
         {
-            BeginLightmap(sprite);
-            DrawPlayerLights(sprite, players);
+            device.SetRenderTarget(0, lightMap);
+            device.Clear(AmbientColor);
+            for (int i = 0; i < players.Count; i++)
+            {
+                // The range follows the music before the light is drawn.
+                players[i].UpdateLight();
+                DrawPlayerLight(sprite, players[i].light, true);
+            }
+            sprite.Begin(SpriteBlendMode.Additive, SpriteSortMode.Deferred, SaveStateMode.SaveState);
             for (int i = 0; i < MainGame.background.iObjects.Count; i++)
             {
                 if (MainGame.background.iObjects[i].light != null)
                     MainGame.background.iObjects[i].light.Draw(sprite);
             }
             DrawSpecialLights(sprite);
-            EndLightmap(sprite);
-            worldShadows = true;
+            sprite.End();
+            device.SetRenderTarget(0, null);
         }
 
         /// <summary>
@@ -84,53 +91,57 @@ namespace Left4Donut.Shadow
         /// </summary>
         public void DrawLightmap(SpriteBatch sprite, List<MenuPlayer> players)
         {
-            BeginLightmap(sprite);
-            lights.Clear();
+            device.SetRenderTarget(0, lightMap);
+            device.Clear(AmbientColor);
             for (int i = 0; i < players.Count; i++)
             {
-                players[i].light.DrawPlayer(sprite);
-                lights.Add(players[i].light);
+                DrawPlayerLight(sprite, players[i].light, false);
             }
-            EndLightmap(sprite);
-            worldShadows = false;
+            device.SetRenderTarget(0, null);
         }
 
         /// <summary>
-        /// Survival has no world objects: the players' lights and the special enemies' lights.
+        /// Survival has no world: the players' lights, shadowed by the enemies, then the special
+        /// enemies' lights.
         /// </summary>
         public void DrawSurvivalLightmap(SpriteBatch sprite, List<Player> players)
         {
-            BeginLightmap(sprite);
-            DrawPlayerLights(sprite, players);
-            DrawSpecialLights(sprite);
-            EndLightmap(sprite);
-            worldShadows = false;
-        }
-
-        void BeginLightmap(SpriteBatch sprite)
-        {
             device.SetRenderTarget(0, lightMap);
             device.Clear(AmbientColor);
-            // Lights add up where they overlap.
+            for (int i = 0; i < players.Count; i++)
+            {
+                players[i].UpdateLight();
+                DrawPlayerLight(sprite, players[i].light, false);
+            }
             sprite.Begin(SpriteBlendMode.Additive, SpriteSortMode.Deferred, SaveStateMode.SaveState);
-        }
-
-        void EndLightmap(SpriteBatch sprite)
-        {
+            DrawSpecialLights(sprite);
             sprite.End();
             device.SetRenderTarget(0, null);
         }
 
-        void DrawPlayerLights(SpriteBatch sprite, List<Player> players)
+        /// <summary>
+        /// Draws one player's light on its own, blacks out the hulls' shadows from it, and adds
+        /// what is left to the light map, so another light still reaches into those shadows.
+        /// </summary>
+        void DrawPlayerLight(SpriteBatch sprite, LightSource light, bool world)
         {
-            lights.Clear();
-            for (int i = 0; i < players.Count; i++)
+            device.SetRenderTarget(0, playerLight);
+            device.Clear(Color.Black);
+            sprite.Begin(SpriteBlendMode.Additive, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+            light.DrawPlayer(sprite);
+            sprite.End();
+
+            for (int i = 0; i < MainGame.FatManager.FatPeople.Count; i++)
             {
-                // The range follows the music before the light is drawn.
-                players[i].UpdateLight();
-                players[i].light.DrawPlayer(sprite);
-                lights.Add(players[i].light);
+                MainGame.FatManager.FatPeople[i].cHull.DrawShadows(light);
             }
+            if (world)
+                MainGame.background.DrawShadows(light);
+
+            device.SetRenderTarget(0, lightMap);
+            sprite.Begin(SpriteBlendMode.Additive, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+            sprite.Draw(playerLight, Vector2.Zero, Color.White);
+            sprite.End();
         }
 
         void DrawSpecialLights(SpriteBatch sprite)
@@ -146,21 +157,11 @@ namespace Left4Donut.Shadow
         #region Shadows
 
         /// <summary>
-        /// Runs after the scene: casts every hull's shadow from each player's light, then lays the
-        /// light map over the scene.
+        /// Runs after the scene: lays the light map over it, so the shadows and whatever no light
+        /// reaches are dark.
         /// </summary>
         public void DrawShadows(SpriteBatch sprite)
         {
-            for (int i = 0; i < lights.Count; i++)
-            {
-                for (int j = 0; j < MainGame.FatManager.FatPeople.Count; j++)
-                {
-                    MainGame.FatManager.FatPeople[j].cHull.DrawShadows(lights[i]);
-                }
-                if (worldShadows)
-                    MainGame.background.DrawShadows(lights[i]);
-            }
-
             sprite.Begin(SpriteSortMode.Deferred, multiply);
             sprite.Draw(lightMap, Vector2.Zero, Color.White);
             sprite.End();
