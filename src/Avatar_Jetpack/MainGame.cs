@@ -43,7 +43,7 @@ namespace Avatar_Jetpack
         public static Particle2dManager particleManager;
 
         public static BodyPartExplosionManager bPExplosionManger;
-        public static BodyPartExplosionManager sauceExplosionManger;
+        public static SauceExplosionManager sauceExplosionManger;
 
         public static List<Player> Players;
 
@@ -75,7 +75,7 @@ namespace Avatar_Jetpack
             bPExplosionManger = new BodyPartExplosionManager();
             bPExplosionManger.LoadContent(Game1.graphics.GraphicsDevice, Content);
 
-            sauceExplosionManger = new BodyPartExplosionManager();
+            sauceExplosionManger = new SauceExplosionManager();
             sauceExplosionManger.LoadContent(Game1.graphics.GraphicsDevice, Content);
 
             Players = new List<Player>();
