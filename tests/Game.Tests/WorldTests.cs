@@ -1,0 +1,120 @@
+using Avatar_Jetpack;
+using Left4Donut;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The first level as its map lays it out: pickups at x 3000 to 9000, a turret at 14500, the
+    /// climax activator at 15000 and the safe house at 24000, all at y 360.
+    /// </summary>
+    [Collection("Game")]
+    public class WorldTests
+    {
+        GameFixture game;
+
+        public WorldTests(GameFixture game)
+        {
+            this.game = game;
+        }
+
+        [Fact]
+        public void WalkingOverAPickupChangesTheWeaponAndTakesACakeBombOnlyWhenNoneIsHeld()
+        {
+            StartLevel();
+            Player player = MainGame.Players[0];
+            Place(2900);
+            game.Pad.SetState(0, new Vector2(1, 0), Vector2.Zero);
+            game.Until(() => player.ActiveWeapon == WeaponManager.WeaponType.rocket);
+            game.Pad.SetState(0, Vector2.Zero, Vector2.Zero);
+
+            Place(9000);
+            player.HasPipeBomp = true;
+            game.Frame(2);
+            PowerUps bomb = MainGame.background.PowerUpds.Find(p => p.Type == PowerUps.PowerUpType.pipeBomb);
+            Assert.NotNull(bomb);
+
+            player.HasPipeBomp = false;
+            game.Frame();
+            Assert.True(player.HasPipeBomp);
+            Assert.DoesNotContain(bomb, MainGame.background.PowerUpds);
+        }
+
+        [Fact]
+        public void ReachingTheActivatorStartsAHoldOutAtTheTurretThatEndsAndLiftsTheLimit()
+        {
+            StartLevel();
+            Place(14950);
+            game.Frame(2);
+            Assert.False(MainGame.FatManager.Climaxing);
+            game.Pad.SetState(0, new Vector2(1, 0), Vector2.Zero);
+            game.Until(() => MainGame.FatManager.Climaxing);
+            Assert.Equal(16610f, FatPersonManager.MaxX);
+            Assert.Contains(MainGame.background.Wall, MainGame.background.iObjects);
+
+            // Back to the turret for the hold-out; the enemies are cleared, as no weapon is tested here.
+            game.Pad.SetState(0, new Vector2(-1, 0), Vector2.Zero);
+            bool manned = false;
+            game.Until(() =>
+            {
+                MainGame.FatManager.FatPeople.Clear();
+                manned |= MainGame.Players.Exists(p => p.inTurret);
+                return !MainGame.FatManager.Climaxing;
+            }, 4100);
+            game.Pad.SetState(0, Vector2.Zero, Vector2.Zero);
+            game.Frame();
+
+            Assert.True(manned);
+            Assert.True(MainGame.FatManager.ClimaxFinished);
+            Assert.Equal(25550f, FatPersonManager.MaxX);
+            Assert.DoesNotContain(MainGame.background.Wall, MainGame.background.iObjects);
+        }
+
+        [Fact]
+        public void AllFourPastTheSafeHouseWinTheLevel()
+        {
+            StartLevel();
+            MainGame.FatManager.ClimaxFinished = true;
+            Place(24200);
+            game.Until(() =>
+            {
+                MainGame.FatManager.FatPeople.Clear();
+                return game.Top == Game1.stats;
+            });
+            Assert.Equal(4, MainGame.numberInSafeZone);
+
+            // Only a win leads on to the next level.
+            game.Frame(40);
+            game.Press(Buttons.A);
+            game.Await(Game1.MainGameScreen);
+            Assert.Equal(2, Game1.GameHelper.level);
+        }
+
+        void StartLevel()
+        {
+            Game1.GameHelper.Survivial = false;
+            MainGame.FirstRun = true;
+            game.Show(Game1.MainGameScreen);
+            game.Frame(2);
+        }
+
+        /// <summary>
+        /// Puts player one at (x, 360) with the others just behind, the camera on them, the
+        /// player limits open and no enemies about.
+        /// </summary>
+        void Place(float x)
+        {
+            for (int i = 0; i < MainGame.Players.Count; i++)
+            {
+                Player player = MainGame.Players[i];
+                player.Position = player.DesiredPosition = new Vector2(x - 40 * i, i == 0 ? 360 : 120 * i);
+            }
+            MainGame.camera.Position = MainGame.camera.DesiredPosition = new Vector2(x - 640, 0);
+            FatPersonManager.MinPlayerX = 50;
+            FatPersonManager.MaxPlayerX = 25500;
+            MainGame.FatManager.FatPeople.Clear();
+        }
+    }
+}
