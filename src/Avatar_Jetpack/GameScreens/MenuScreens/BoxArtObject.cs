@@ -1,3 +1,4 @@
+using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -19,13 +20,17 @@ namespace Avatar_Jetpack.GameScreens.MenuScreens
         public int screenShotIndex = 0;
 
         Vector2 Position, DesiredPosition;
-        Color color = Color.White, DesiredColor = Color.White;
+        Color color = Color.TransparentWhite, DesiredColor = Color.White;
         float Scale = 0, DesiredScale = 0;
         Vector2 Origin;
         /// <summary>
-        /// Fraction of the remaining distance covered each Update.
+        /// Fraction of the remaining distance and scale covered each Update.
         /// </summary>
         float EaseSpeed = .1f;
+        /// <summary>
+        /// Colour steps per Update, as the game's fades do, so the colour lands on its target.
+        /// </summary>
+        int FadeSpeed = 5;
 
         Vector2 ScreenShotPosition = new Vector2(100, 60);
         Vector2 DescriptionPosition = new Vector2(700, 95);
@@ -48,8 +53,18 @@ namespace Avatar_Jetpack.GameScreens.MenuScreens
         public void Update()
         {
             Position = Vector2.Lerp(Position, DesiredPosition, EaseSpeed);
-            color = Color.Lerp(color, DesiredColor, EaseSpeed);
             Scale = MathHelper.Lerp(Scale, DesiredScale, EaseSpeed);
+            color.R = Fade(color.R, DesiredColor.R);
+            color.G = Fade(color.G, DesiredColor.G);
+            color.B = Fade(color.B, DesiredColor.B);
+            color.A = Fade(color.A, DesiredColor.A);
+        }
+
+        private byte Fade(byte value, byte desired)
+        {
+            if (value < desired)
+                return (byte)Math.Min(value + FadeSpeed, desired);
+            return (byte)Math.Max(value - FadeSpeed, desired);
         }
 
         public void Draw(SpriteBatch sprite)
