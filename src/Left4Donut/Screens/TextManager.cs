@@ -17,8 +17,8 @@ namespace Left4Donut.Screens
         int MessageIndex = 0;
         int MessageCount = 0;
         /// <summary>
-        /// Update calls each message stays, fades included: 330 calls is 5.5 seconds, so the five
-        /// intro messages end as the last character has faded in.
+        /// Update calls each message stays, fades included: 330 calls is 5.5 seconds, and the five
+        /// intro messages end about as the intro's last character has faded in.
         /// </summary>
         int MessageTime = 330;
         byte TextAlpha = 0;
