@@ -20,10 +20,11 @@ namespace Game.Tests
         public TestGame Game;
         public GameScreen StartScreen;
         public bool LoadedBeforeTitle;
+        public string StorageRoot = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
 
         public GameFixture()
         {
-            Environment.SetEnvironmentVariable("GAME_STORAGE_ROOT", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + Environment.ProcessId));
+            Environment.SetEnvironmentVariable("GAME_STORAGE_ROOT", StorageRoot);
             Game = new TestGame();
             Game.RunOneFrame();
             StartScreen = MenuScreen.MenuScreenStack.Peek();
@@ -104,6 +105,8 @@ namespace Game.Tests
         public void Dispose()
         {
             Game.Dispose();
+            if (System.IO.Directory.Exists(StorageRoot))
+                System.IO.Directory.Delete(StorageRoot, true);
         }
     }
 

@@ -102,7 +102,7 @@ namespace Game.Tests
 
         /// <summary>
         /// Puts player one at (x, 360) with the others just behind, the camera on them, the
-        /// player limits open and no enemies about.
+        /// player limits open and no enemies about or to come from the map.
         /// </summary>
         void Place(float x)
         {
@@ -115,6 +115,8 @@ namespace Game.Tests
             FatPersonManager.MinPlayerX = 50;
             FatPersonManager.MaxPlayerX = 25500;
             MainGame.FatManager.FatPeople.Clear();
+            foreach (GridObjectManager tile in MainGame.background.WorldObjectTiles)
+                tile.FatPeopleAccountedFor = true;
         }
     }
 }
