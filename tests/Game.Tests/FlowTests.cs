@@ -56,7 +56,7 @@ namespace Game.Tests
         [Fact]
         public void StartPausesALevelBResumesAndBackLeavesForTheLoseScreen()
         {
-            StartStory();
+            game.StartStory();
             game.Press(Buttons.Start);
             Assert.True(MainGame.Paused);
             game.Press(Buttons.B);
@@ -80,7 +80,7 @@ namespace Game.Tests
         [Fact]
         public void AControllerThatDisconnectsPausesTheLevel()
         {
-            StartStory();
+            game.StartStory();
             try
             {
                 game.Pad.Detach();
@@ -97,13 +97,13 @@ namespace Game.Tests
         [Fact]
         public void StatsScreenReturnsToTheMenuAfterALossAndStartsTheNextLevelAfterAWin()
         {
-            StartStory();
+            game.StartStory();
             Game1.stats.GenerateLoseText(MainGame.Players);
             game.Show(Game1.stats);
             game.Press(Buttons.A);
             game.Await(Game1.MainMenuScreen);
 
-            StartStory();
+            game.StartStory();
             Game1.stats.GenerateWinText(MainGame.Players);
             game.Show(Game1.MainGameScreen, Game1.stats);
             game.Press(Buttons.A);
@@ -115,7 +115,7 @@ namespace Game.Tests
         [Fact]
         public void YOnTheStatsScreenOpensTheHighScoresOutsideSurvival()
         {
-            StartStory();
+            game.StartStory();
             Game1.stats.GenerateWinText(MainGame.Players);
             game.Show(Game1.stats);
             game.Press(Buttons.Y);
@@ -188,14 +188,6 @@ namespace Game.Tests
             {
                 Guide.IsTrialMode = true;
             }
-        }
-
-        void StartStory()
-        {
-            Game1.GameHelper.Survivial = false;
-            MainGame.FirstRun = true;
-            game.Show(Game1.MainGameScreen);
-            game.Frame(2);
         }
 
         void StartSurvival()

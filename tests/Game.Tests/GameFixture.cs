@@ -102,6 +102,17 @@ namespace Game.Tests
             return menu;
         }
 
+        /// <summary>
+        /// Starts the story mode afresh, as the player select does, and runs its first frames.
+        /// </summary>
+        public void StartStory()
+        {
+            Game1.GameHelper.Survivial = false;
+            MainGame.FirstRun = true;
+            Show(Game1.MainGameScreen);
+            Frame(2);
+        }
+
         public void Dispose()
         {
             Game.Dispose();

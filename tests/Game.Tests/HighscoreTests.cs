@@ -107,10 +107,7 @@ namespace Game.Tests
         void ShowScoresAfterALevel(string gamer, int kills)
         {
             Gamer.SignedInGamers.SignIn(new SignedInGamer(gamer, PlayerIndex.One, true));
-            Game1.GameHelper.Survivial = false;
-            MainGame.FirstRun = true;
-            game.Show(Game1.MainGameScreen);
-            game.Frame(2);
+            game.StartStory();
             MainGame.Players[0].Kills = kills;
             Game1.stats.GenerateWinText(MainGame.Players);
             game.Show(Game1.stats);

@@ -74,10 +74,8 @@ namespace Game.Tests
         {
             game.NewMenu();
             game.Frame();
-            Game1.GameHelper.Survivial = false;
-            MainGame.FirstRun = true;
-            game.Show(Game1.MainGameScreen);
-            game.Frame(60);
+            game.StartStory();
+            game.Frame(58);
             return MainGame.Players[0];
         }
 

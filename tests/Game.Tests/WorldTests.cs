@@ -23,7 +23,7 @@ namespace Game.Tests
         [Fact]
         public void WalkingOverAPickupChangesTheWeaponAndTakesACakeBombOnlyWhenNoneIsHeld()
         {
-            StartLevel();
+            game.StartStory();
             Player player = MainGame.Players[0];
             Place(2900);
             game.Pad.SetState(0, new Vector2(1, 0), Vector2.Zero);
@@ -45,7 +45,7 @@ namespace Game.Tests
         [Fact]
         public void ReachingTheActivatorStartsAHoldOutAtTheTurretThatEndsAndLiftsTheLimit()
         {
-            StartLevel();
+            game.StartStory();
             Place(14950);
             game.Frame(2);
             Assert.False(MainGame.FatManager.Climaxing);
@@ -75,7 +75,7 @@ namespace Game.Tests
         [Fact]
         public void AllFourPastTheSafeHouseWinTheLevel()
         {
-            StartLevel();
+            game.StartStory();
             MainGame.FatManager.ClimaxFinished = true;
             Place(24200);
             game.Until(() =>
@@ -90,14 +90,6 @@ namespace Game.Tests
             game.Press(Buttons.A);
             game.Await(Game1.MainGameScreen);
             Assert.Equal(2, Game1.GameHelper.level);
-        }
-
-        void StartLevel()
-        {
-            Game1.GameHelper.Survivial = false;
-            MainGame.FirstRun = true;
-            game.Show(Game1.MainGameScreen);
-            game.Frame(2);
         }
 
         /// <summary>
