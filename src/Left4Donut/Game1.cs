@@ -116,10 +116,11 @@ namespace Left4Donut
             VirtualGamePad.Update(Keyboard.GetState());
             GameHelper.Update();
 
+            // The fade first, so a screen it brings in is updated before it is drawn.
+            Fade.Update();
             Screens.Update(gameTime);
             if (Screens.Quit)
                 Exit();
-            Fade.Update();
 
             base.Update(gameTime);
         }

@@ -133,13 +133,16 @@ namespace Game.Tests
                 game.Press(Buttons.A);
                 game.Await(Game1.sPlayerScreen);
                 Assert.True(Game1.GameHelper.Survivial);
+                // As the start leaves it: never updated, so its round is not yet set up.
+                Game1.survivalGame = new SurvivalGame();
+                game.Press(Buttons.Start);
+                game.Await(Game1.survivalGame, true);
             }
             finally
             {
                 Guide.IsTrialMode = true;
             }
 
-            StartSurvival();
             FatPerson enemy = new FatPerson(MainGame.Players[0].Position + new Vector2(0, 2000), 0, FatPerson.FatPersonState.idle);
             enemy.health = -1;
             MainGame.FatManager.FatPeople.Add(enemy);
@@ -147,8 +150,12 @@ namespace Game.Tests
             game.Frame();
             Assert.Equal(kills + 1, SurvivalGame.KillCount);
 
-            foreach (Player player in MainGame.Players)
-                player.PlayerDown = true;
+            // Far apart, so no computer player revives another.
+            for (int i = 0; i < MainGame.Players.Count; i++)
+            {
+                MainGame.Players[i].Position = MainGame.Players[i].DesiredPosition = new Vector2(700 + 200 * i, 360);
+                MainGame.Players[i].PlayerDown = true;
+            }
             game.Await(Game1.stats);
         }
 

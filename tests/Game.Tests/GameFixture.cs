@@ -61,20 +61,21 @@ namespace Game.Tests
         /// <summary>
         /// Runs frames until the condition holds, failing after max frames.
         /// </summary>
-        public void Until(Func<bool> condition, int max = 200)
+        public void Until(Func<bool> condition, int max = 200, bool draw = false)
         {
             for (int i = 0; i < max && !condition(); i++)
-                Frame();
+                Frame(1, draw);
             Assert.True(condition(), "not reached in " + max + " frames");
         }
 
         /// <summary>
-        /// Runs frames until the screen is on top and the fade into it has ended.
+        /// Runs frames until the screen is on top and the fade into it has ended, drawing them if
+        /// asked, as the game loop does where a screen is entered.
         /// </summary>
-        public void Await(GameScreen screen)
+        public void Await(GameScreen screen, bool draw = false)
         {
-            Until(() => Top == screen);
-            Frame(40);
+            Until(() => Top == screen, 200, draw);
+            Frame(40, draw);
         }
 
         /// <summary>

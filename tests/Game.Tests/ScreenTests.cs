@@ -43,7 +43,7 @@ namespace Game.Tests
                 game.Press(Buttons.A, two);
                 Assert.False(MainGame.Players[1].AI);
                 game.Press(Buttons.Start, two);
-                game.Await(Game1.MainGameScreen);
+                game.Await(Game1.MainGameScreen, true);
                 Assert.Equal(PlayerIndex.Two, Game1.GameHelper.FirstPlayerIndex);
                 Assert.Equal(new bool[] { false, false, true, true }, AI());
 
