@@ -36,10 +36,11 @@ namespace Left4Donut
         #region Constants
         /// <summary>
         /// Frames between shots and damage per hit, in WeaponType order. The flamethrower burns every
-        /// frame, and the rocket's damage is its explosion's.
+        /// frame, and the rocket's damage is its explosion's. The turrets hold the hold-out: one shot
+        /// fells a plain enemy there (health 7 on level 1, 8 on level 2), two or three a special.
         /// </summary>
-        public static int[] FireInterval = { 6, 0, 30, 40, 50, 4 };
-        public static int[] Damage = { 2, 1, 20, 3, 0, 5 };
+        public static int[] FireInterval = { 6, 0, 30, 40, 50, 2 };
+        public static int[] Damage = { 2, 1, 20, 3, 0, 10 };
         public const float ShotSpeed = 20f;
         public const float RocketSpeed = 10f;
         public const float ThrowSpeed = 15f;

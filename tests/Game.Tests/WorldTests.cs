@@ -7,8 +7,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The first level as its map lays it out: pickups at x 3000 to 9000, a turret at 14500, the
-    /// climax activator at 15000 and the safe house at 24000, all at y 360.
+    /// The first level as its map lays it out: pickups at x 3000 to 9000 and the climax activator
+    /// at 15000, all at y 360, four turrets just past it at x 15100, and the safe house at 24000.
     /// </summary>
     [Collection("Game")]
     public class WorldTests
@@ -54,8 +54,7 @@ namespace Game.Tests
             Assert.Equal(16610f, FatPersonManager.MaxX);
             Assert.Contains(MainGame.background.Wall, MainGame.background.iObjects);
 
-            // Back to the turret for the hold-out; the enemies are cleared, as no weapon is tested here.
-            game.Pad.SetState(0, new Vector2(-1, 0), Vector2.Zero);
+            // On into a turret for the hold-out; the enemies are cleared, as no weapon is tested here.
             bool manned = false;
             game.Until(() =>
             {
