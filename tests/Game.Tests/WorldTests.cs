@@ -1,7 +1,10 @@
+using System;
 using Avatar_Jetpack;
+using DynamicShadows;
 using Left4Donut;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
 using Xunit;
 
 namespace Game.Tests
@@ -89,6 +92,29 @@ namespace Game.Tests
             game.Press(Buttons.A);
             game.Await(Game1.MainGameScreen);
             Assert.Equal(2, Game1.GameHelper.level);
+        }
+
+        [Fact]
+        public void ThePlayersLightsFollowTheLevelsThemeThroughItsLullsAndPeaks()
+        {
+            game.StartStory();
+            LightSource light = MainGame.Players[0].light;
+            Assert.Equal(MainGame.LightMusicState.lull, MusicAt(40));
+            Assert.Equal(200f, light.Range);
+            Assert.Equal(MainGame.LightMusicState.reg2, MusicAt(50));
+            Assert.Equal(220f, light.Range);
+            Assert.Equal(MainGame.LightMusicState.lull2, MusicAt(110));
+            Assert.Equal(MainGame.LightMusicState.reg, MusicAt(121));
+        }
+
+        /// <summary>
+        /// Plays the level's theme from the given second and runs two frames, drawn.
+        /// </summary>
+        MainGame.LightMusicState MusicAt(double seconds)
+        {
+            MediaPlayer.Play(SoundManager.MainTheme, TimeSpan.FromSeconds(seconds));
+            game.Frame(2, true);
+            return MainGame.ActiveMusicState;
         }
 
         /// <summary>
