@@ -114,9 +114,12 @@ namespace Game.Tests
             Frame(2);
         }
 
+        /// <summary>
+        /// The game is left for the process's end to close: disposing it closes the X display,
+        /// which can hang while Mesa's software renderer joins its threads (seen under Xvfb).
+        /// </summary>
         public void Dispose()
         {
-            Game.Dispose();
             if (System.IO.Directory.Exists(StorageRoot))
                 System.IO.Directory.Delete(StorageRoot, true);
         }
