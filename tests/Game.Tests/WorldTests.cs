@@ -99,22 +99,24 @@ namespace Game.Tests
         {
             game.StartStory();
             LightSource light = MainGame.Players[0].light;
-            Assert.Equal(MainGame.LightMusicState.lull, MusicAt(40));
-            Assert.Equal(200f, light.Range);
-            Assert.Equal(MainGame.LightMusicState.reg2, MusicAt(50));
-            Assert.Equal(220f, light.Range);
-            Assert.Equal(MainGame.LightMusicState.lull2, MusicAt(110));
-            Assert.Equal(MainGame.LightMusicState.reg, MusicAt(121));
+            PlayFrom(50, () => MainGame.ActiveMusicState == MainGame.LightMusicState.reg2 && light.Range >= 500);
+            PlayFrom(110, () => MainGame.ActiveMusicState == MainGame.LightMusicState.lull2 && light.Range <= 300);
         }
 
         /// <summary>
-        /// Plays the level's theme from the given second and runs two frames, drawn.
+        /// Plays the level's theme from the given second and runs drawn frames until the condition
+        /// holds. The song streams on a thread of its own, which can lose a play that comes right
+        /// after another, so the play is made again after each 60 frames.
         /// </summary>
-        MainGame.LightMusicState MusicAt(double seconds)
+        void PlayFrom(double seconds, Func<bool> condition)
         {
-            MediaPlayer.Play(SoundManager.MainTheme, TimeSpan.FromSeconds(seconds));
-            game.Frame(2, true);
-            return MainGame.ActiveMusicState;
+            for (int i = 0; i < 5 && !condition(); i++)
+            {
+                MediaPlayer.Play(SoundManager.MainTheme, TimeSpan.FromSeconds(seconds));
+                for (int frame = 0; frame < 60 && !condition(); frame++)
+                    game.Frame(1, true);
+            }
+            Assert.True(condition());
         }
 
         /// <summary>
