@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using Avatar_Jetpack;
+using AvatarHotDog;
 using Highscores;
 using KiloWatt.Runtime.Support;
 using Left4Donut;
@@ -13,8 +14,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Kills saved from the stats screen, the trial check, scores received from the session, and
-    /// the task pool every frame uses.
+    /// Kills saved from the stats screen, the trial check, telling a friend, scores received from
+    /// the session, and the task pool every frame uses.
     /// </summary>
     [Collection("Game")]
     public class HighscoreTests : IDisposable
@@ -37,22 +38,39 @@ namespace Game.Tests
         public void KillsSavedWithYAreListedAndComeBackFromStorage()
         {
             Guide.IsTrialMode = false;
-            ShowScoresAfterALevel("Scorer", 37);
+            SignIn("Scorer");
+            ShowScoresAfterALevel(37);
 
-            Assert.Equal(37, Best(Game1.HSManager.hsc, "Scorer"));
-            Assert.Equal(37, Best(Loaded(), "Scorer"));
+            Assert.Equal(37, Best(Game1.HSManager.hsc, "Scorer").Score);
+            Assert.Equal(37, Best(Loaded(), "Scorer").Score);
         }
 
         [Fact]
         public void InTrialNothingIsSavedAndTheTrialBackgroundShows()
         {
-            ShowScoresAfterALevel("Trier", 12);
+            SignIn("Trier");
+            ShowScoresAfterALevel(12);
             game.Frame(3, true);
 
-            Assert.Equal(0, Best(Loaded(), "Trier"));
+            Assert.Null(Best(Loaded(), "Trier"));
             Color[] pixel = new Color[1];
             Game1.graphics.GraphicsDevice.GetBackBufferData(new Rectangle(0, 0, 1, 1), pixel, 0, 1);
             Assert.Equal(new Color(140, 160, 40), pixel[0]);
+        }
+
+        [Fact]
+        public void TellingAFriendCountsForALiveGamerOnThatPadAndTheNextSavedScoreCarriesIt()
+        {
+            Guide.IsTrialMode = false;
+            HighScoreManager.NumFriendsTold = 0;
+            Game1.TheStore.TellAFriend(PlayerIndex.One);
+            Assert.Equal(0, HighScoreManager.NumFriendsTold);
+
+            SignIn("Teller");
+            Game1.TheStore.TellAFriend(PlayerIndex.One);
+            Assert.Equal(1, HighScoreManager.NumFriendsTold);
+            ShowScoresAfterALevel(21);
+            Assert.Equal(1, Best(Game1.HSManager.hsc, "Teller").Message);
         }
 
         [Fact]
@@ -101,12 +119,18 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Signs gamer in on pad One, gives player one kills and presses Y on the stats screen of
-        /// a won level.
+        /// Signs the gamer in on pad One, with Xbox LIVE.
         /// </summary>
-        void ShowScoresAfterALevel(string gamer, int kills)
+        static void SignIn(string gamer)
         {
             Gamer.SignedInGamers.SignIn(new SignedInGamer(gamer, PlayerIndex.One, true));
+        }
+
+        /// <summary>
+        /// Gives player one kills and presses Y on the stats screen of a won level.
+        /// </summary>
+        void ShowScoresAfterALevel(int kills)
+        {
             game.StartStory();
             MainGame.Players[0].Kills = kills;
             Game1.stats.GenerateWinText(MainGame.Players);
@@ -128,14 +152,17 @@ namespace Game.Tests
             return hsc;
         }
 
-        static int Best(HighscoreComponent hsc, string gamer)
+        /// <summary>
+        /// The gamer's best score in the table, or null when there is none.
+        /// </summary>
+        static Highscore Best(HighscoreComponent hsc, string gamer)
         {
             Highscore[] scores = new Highscore[100];
             int n = hsc.GetHighscores(scores);
             for (int i = 0; i < n; i++)
                 if (scores[i].Gamer == gamer)
-                    return scores[i].Score;
-            return 0;
+                    return scores[i];
+            return null;
         }
     }
 }
