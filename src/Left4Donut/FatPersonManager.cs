@@ -267,6 +267,9 @@ namespace Left4Donut
             FloodCount = 0;
             FloodAdded = 0;
             purgeCount = 0;
+            // The player bounds start where UpdateMasterMind starts them, not where the last game left them.
+            MaxPlayerX = 25500;
+            MinPlayerX = 50;
         }
 
         public void ActivateClimax()

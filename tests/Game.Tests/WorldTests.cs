@@ -92,6 +92,27 @@ namespace Game.Tests
             game.Press(Buttons.A);
             game.Await(Game1.MainGameScreen);
             Assert.Equal(2, Game1.GameHelper.level);
+            Assert.InRange(MainGame.Players[0].Position.X, 600, 800);
+        }
+
+        [Fact]
+        public void ANewGameAfterOneLostFarRightStartsTheTeamAtTheLevelsStart()
+        {
+            game.StartStory();
+            Place(21000);
+            foreach (Player player in MainGame.Players)
+                player.PlayerDown = true;
+            game.Await(Game1.stats);
+            game.Press(Buttons.A);
+            game.Await(Game1.MainMenuScreen);
+
+            game.Press(Buttons.A);
+            game.Await(Game1.sPlayerScreen);
+            game.Press(Buttons.Start);
+            game.Await(Game1.MainGameScreen);
+            game.Frame(20);
+            Assert.InRange(MainGame.Players[0].Position.X, 600, 800);
+            Assert.Same(Game1.MainGameScreen, game.Top);
         }
 
         [Fact]
