@@ -493,8 +493,8 @@ namespace Left4Donut
             {
                 // MaxPlayerX is set to 600 past the rearmost player and MinPlayerX to 1100 behind
                 // the front one, so players cannot spread further than the screen holds.
-                if (MainGame.Players[i].Position.X < MaxPlayerX) { MaxPlayerX = Math.Min(25500, MainGame.Players[i].Position.X + 600f); }
-                if (MainGame.Players[i].Position.X > MinPlayerX) { MinPlayerX = Math.Max(50, MainGame.Players[i].Position.X - 1100f); }
+                if (MainGame.Players[i].Position.X + 600f < MaxPlayerX) { MaxPlayerX = Math.Min(25500, MainGame.Players[i].Position.X + 600f); }
+                if (MainGame.Players[i].Position.X - 1100f > MinPlayerX) { MinPlayerX = Math.Max(50, MainGame.Players[i].Position.X - 1100f); }
             }
             // ProgressX only ever rises, marking the furthest point the group must not be pulled
             // back behind.

@@ -116,6 +116,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheTeamIsBoundByItsRearmostAndForemostPlayersInAnyOrder()
+        {
+            game.StartStory();
+            Place(1300);
+            // Player one is now the rearmost, player two the foremost.
+            MainGame.Players[0].Position = MainGame.Players[0].DesiredPosition = new Vector2(1000, 360);
+            game.Frame();
+            Assert.InRange(FatPersonManager.MaxPlayerX, 1570, 1630);
+            Assert.InRange(FatPersonManager.MinPlayerX, 130, 190);
+        }
+
+        [Fact]
         public void ThePlayersLightsFollowTheLevelsThemeThroughItsLullsAndPeaks()
         {
             game.StartStory();
