@@ -555,8 +555,8 @@ namespace Left4Donut
             if (TankCount-- < 0)
             {
                 // Each survival sumo comes sooner: 20000, then 15000, then 11250 ticks, falling by
-                // a quarter each time.
-                TankCountMax = (int)(TankCountMax * 0.75f);
+                // a quarter each time, to no less than 1200 ticks.
+                TankCountMax = Math.Max(1200, (int)(TankCountMax * 0.75f));
                 TankCount = TankCountMax;
                 Notification.AddNote("Warning! Hungry Sumo Guy", Color.Red);
                 FatPeople.Add(new SpecialFatPerson(new Vector2(MainGame.camera.Position.X - 100, rand.Next((int)MainGame.camera.Position.Y - 100, (int)MainGame.camera.Position.Y + 800)), 0, Unit.SpecialType.tank));
@@ -576,26 +576,26 @@ namespace Left4Donut
             #region FillUpOtherStuff 
 
 
-            // The sentinels are replaced by the first player, so survival bounds follow the
-            // players with no level edges.
+            // The sentinels give way to the rearmost and foremost players, so survival bounds
+            // follow the players with no level edges.
             MaxPlayerX = 1000000;
             MinPlayerX = -100000;
 
             for (int i = 0; i < MainGame.Players.Count; i++)
             {
-                if (MainGame.Players[i].Position.X < MaxPlayerX) { MaxPlayerX = MainGame.Players[i].Position.X + 600f; }
-                if (MainGame.Players[i].Position.X > MinPlayerX) { MinPlayerX = MainGame.Players[i].Position.X - 1100f; }
+                if (MainGame.Players[i].Position.X + 600f < MaxPlayerX) { MaxPlayerX = MainGame.Players[i].Position.X + 600f; }
+                if (MainGame.Players[i].Position.X - 1100f > MinPlayerX) { MinPlayerX = MainGame.Players[i].Position.X - 1100f; }
             }
             MaxPlayerY = 10000000;
             MinPlayerY = -10000000;
 
             for (int i = 0; i < MainGame.Players.Count; i++)
             {
-                if (MainGame.Players[i].Position.Y > MinPlayerY)
+                if (MainGame.Players[i].Position.Y - 600f > MinPlayerY)
                 {
                     MinPlayerY = MainGame.Players[i].Position.Y - 600f;
                 }
-                if (MainGame.Players[i].Position.Y < MaxPlayerY)
+                if (MainGame.Players[i].Position.Y + 600f < MaxPlayerY)
                 {
                     MaxPlayerY = MainGame.Players[i].Position.Y + 600f;
                 }
@@ -669,9 +669,8 @@ namespace Left4Donut
         public void AddSurvivalFlood(bool bothsides)
         {
             FloodCount += rand.Next(5, 20);
-                // Survival offsets are absolute positions, since UpdateFlood adds camera X again;
-                // a flood comes from about camera X*2 + 1480.
-                XOffset = (rand.Next(2) == 1) ? (int)MainGame.camera.Position.X - 200 : (int)MainGame.camera.Position.X + 1480;
+                // XOffset is from the camera, which UpdateFlood adds; YOffset is absolute.
+                XOffset = (rand.Next(2) == 1) ? -200 : 1480;
             YOffset = rand.Next((int)MainGame.camera.Position.Y - 200, (int)MainGame.camera.Position.Y + 900);
         }
 

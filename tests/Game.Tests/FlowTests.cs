@@ -1,3 +1,4 @@
+using System.Reflection;
 using Avatar_Jetpack;
 using Avatar_Jetpack.GameScreens.MenuScreens;
 using Left4Donut;
@@ -157,6 +158,45 @@ namespace Game.Tests
                 MainGame.Players[i].PlayerDown = true;
             }
             game.Await(Game1.stats);
+        }
+
+        [Fact]
+        public void SurvivalBoundsTheTeamByItsExtremesFloodsBesideTheCameraAndSpacesItsSumos()
+        {
+            Guide.IsTrialMode = false;
+            try
+            {
+                StartSurvival();
+                // Player one is the rearmost and highest, player two the foremost and lowest.
+                Vector2[] at = { new Vector2(6000, 300), new Vector2(6300, 500), new Vector2(6100, 400), new Vector2(6200, 450) };
+                for (int i = 0; i < MainGame.Players.Count; i++)
+                    MainGame.Players[i].Position = MainGame.Players[i].DesiredPosition = at[i];
+                FatPersonManager.MinPlayerX = FatPersonManager.MinPlayerY = -100000;
+                FatPersonManager.MaxPlayerX = FatPersonManager.MaxPlayerY = 1000000;
+                game.Frame();
+                Assert.InRange(FatPersonManager.MaxPlayerX, 6570, 6630);
+                Assert.InRange(FatPersonManager.MaxPlayerY, 870, 930);
+
+                // A flood comes in just off one side of the camera.
+                MainGame.camera.Position = MainGame.camera.DesiredPosition;
+                MainGame.FatManager.FatPeople.Clear();
+                MainGame.FatManager.AddSurvivalFlood(true);
+                game.Frame(25);
+                float x = MainGame.camera.Position.X;
+                Assert.NotEmpty(MainGame.FatManager.FatPeople);
+                Assert.All(MainGame.FatManager.FatPeople, unit => Assert.InRange(unit.Position.X, x - 500, x + 1800));
+
+                // As after some thirty sumos, when the wait between them has shrunk to nothing.
+                typeof(FatPersonManager).GetField("TankCountMax", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(MainGame.FatManager, 1);
+                typeof(FatPersonManager).GetField("TankCount", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(MainGame.FatManager, 0);
+                MainGame.FatManager.FatPeople.Clear();
+                game.Frame(120);
+                Assert.Single(MainGame.FatManager.FatPeople, unit => unit.sType == Unit.SpecialType.tank);
+            }
+            finally
+            {
+                Guide.IsTrialMode = true;
+            }
         }
 
         [Fact]
