@@ -683,11 +683,11 @@ namespace Left4Donut
                     if (j != i)
                     {
                         // j starts at i, so each pair is seen once and only unit i is pushed 5
-                        // units away; two units in exactly the same place give a NaN direction
-                        // from Normalize.
+                        // units away; two units in exactly the same place push apart along X.
                         if (Vector2.Distance(FatPeople[i].DesiredPosition, FatPeople[j].DesiredPosition) < 50)
                         {
                             Vector2.Subtract(ref FatPeople[j].DesiredPosition, ref FatPeople[i].DesiredPosition, out Movefactor);
+                            if (Movefactor == Vector2.Zero) { Movefactor = Vector2.UnitX; }
 							Movefactor.Normalize();
                             FatPeople[i].DesiredPosition -= Movefactor * 5;
                         }

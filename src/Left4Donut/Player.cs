@@ -479,9 +479,8 @@ if( Math.Abs(GPS.ThumbSticks.Right.Y)>.2f ||  Math.Abs(GPS.ThumbSticks.Right.X)>
 
         }
         /// <summary>
-        /// Coming within 25 units of any FatPeople entry downs the player. This fires on every
-        /// frame of contact, so Deaths can go up by several for a single touch, even while already
-        /// down.
+        /// Coming within 25 units of any FatPeople entry downs the player. Deaths counts only the
+        /// touch that downs a standing player.
         /// </summary>
         public override void CheckCollsion()
         {
@@ -490,9 +489,9 @@ if( Math.Abs(GPS.ThumbSticks.Right.Y)>.2f ||  Math.Abs(GPS.ThumbSticks.Right.X)>
             {
                 if (Vector2.Distance(MainGame.FatManager.FatPeople[i].Position, this.Position) < 25)
                 {
+                    if (!this.PlayerDown) { Deaths += 1; }
                     this.PlayerDown = true;
                     this.HasPipeBomp = false;
-                    Deaths += 1;
                     this.ChangeWeapon(WeaponManager.WeaponType.machineGun);
                 }
             }

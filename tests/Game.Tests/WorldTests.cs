@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Avatar_Jetpack;
 using DynamicShadows;
 using Left4Donut;
@@ -125,6 +126,23 @@ namespace Game.Tests
             game.Frame();
             Assert.InRange(FatPersonManager.MaxPlayerX, 1570, 1630);
             Assert.InRange(FatPersonManager.MinPlayerX, 130, 190);
+        }
+
+        [Fact]
+        public void AnEnemyDownsAPlayerOnceAndTwoInOnePlacePartWays()
+        {
+            game.StartStory();
+            Place(1000);
+            Player player = MainGame.Players[0];
+            int deaths = player.Deaths;
+            List<Unit> enemies = MainGame.FatManager.FatPeople;
+            enemies.Add(new FatPerson(player.Position + new Vector2(10, 0), 1000, FatPerson.FatPersonState.idle));
+            enemies.Add(new FatPerson(new Vector2(1600, 600), 1000, FatPerson.FatPersonState.idle));
+            enemies.Add(new FatPerson(new Vector2(1600, 600), 1000, FatPerson.FatPersonState.idle));
+            game.Frame(10);
+            Assert.True(player.PlayerDown);
+            Assert.Equal(deaths + 1, player.Deaths);
+            Assert.DoesNotContain(enemies, unit => float.IsNaN(unit.Position.X));
         }
 
         [Fact]
