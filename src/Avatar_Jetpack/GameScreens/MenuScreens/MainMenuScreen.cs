@@ -210,18 +210,17 @@ namespace Avatar_Jetpack.GameScreens.MenuScreens
             DrawPlayers(Sprite);
             Sprite.End();
 
-            // Additive blending, so weapons, particles, effects and menu text only ever brighten
-            // what is under them.
+            // Additive blending, so weapons, particles and effects only ever brighten what is under
+            // them. The menu text follows with its black drop shadow.
             Sprite.Begin(SpriteBlendMode.Additive, SpriteSortMode.Texture, SaveStateMode.SaveState);
             MainGame.weaponManager.Draw(Sprite, MenuCamera);
             MainGame.particleManager.DrawMenu(Sprite, MenuCamera);
             MainGame.spriteEffects.Draw(Sprite);
-            MenuOptions.Draw(Sprite);
 
             Sprite.End();
 
             Sprite.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
-
+            MenuOptions.Draw(Sprite);
 
             Sprite.Draw(MainMenuForeground, Vector2.Zero, Color.White);
             Sprite.End();
