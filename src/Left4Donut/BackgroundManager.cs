@@ -203,8 +203,8 @@ namespace Left4Donut
                 {
                     while(DataMap[CollsionNextStepX, (int)(Position.Y / 10)] > 0 && Tires++ < 5)
                         {
-                            CollsionNextStepX = (int)(Position.X + Direction.X) / 10;
                             Position.X -= Direction.X;
+                            CollsionNextStepX = (int)(Position.X + Direction.X) / 10;
                             // This breaks out after one step unless moving in the positive
                             // direction. Negative or near-zero movement therefore gets at most a
                             // single step back.
@@ -219,8 +219,8 @@ namespace Left4Donut
 
                     while (DataMap[(int)(Position.X / 10), CollsionNextStepY] > 0 && Tires++ < 5)
                     {
-                        CollsionNextStepY = (int)(Position.Y + Direction.Y) / 10;
                         Position.Y -= Direction.Y;
+                        CollsionNextStepY = (int)(Position.Y + Direction.Y) / 10;
                         if (Direction.Y < 0.01f)
                             break;
                     }
