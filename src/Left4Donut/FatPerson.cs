@@ -239,10 +239,9 @@ namespace Left4Donut
                         if (this.PersonIndex < Players.Count && Players[this.PersonIndex] != null)
                         {
                             this.DesiredDirection = Vector2.Normalize(Players[this.PersonIndex].Position - this.Position);
-                            // Next(-10, 10) yields -10 to 9. Integer division by 10 turns that
-                            // into -1 only for -10 and 0 for every other value.
-                            this.DesiredDirection.X += MainGame.FatManager.rand.Next(-10, 10) / 10;
-                            this.DesiredDirection.Y += MainGame.FatManager.rand.Next(-10, 10) / 10;
+                            // Next(-10, 10) yields -10 to 9, so each axis is steered by -1 to 0.9.
+                            this.DesiredDirection.X += MainGame.FatManager.rand.Next(-10, 10) / 10f;
+                            this.DesiredDirection.Y += MainGame.FatManager.rand.Next(-10, 10) / 10f;
                             this.DesiredDirection.Normalize();
                             this.DesiredDirection *= this.Speed;
                             UpdateDirectionCount = MainGame.FatManager.rand.Next(20, 60);
