@@ -857,10 +857,10 @@ if( Math.Abs(GPS.ThumbSticks.Right.Y)>.2f ||  Math.Abs(GPS.ThumbSticks.Right.X)>
                         }
                         if (powerUpIndex == -1)
                         {
-                            // When both random parts are zero, Normalize yields NaN. Update's NaN
-                            // check then snaps this player onto player 0.
+                            // When both random parts are zero the player stands still, as
+                            // Normalize would yield NaN.
                             Direction = new Vector2(rand.Next(-100, 100) / 100f, rand.Next(-100, 100) / 100f);
-                            Direction.Normalize();
+                            if (Direction != Vector2.Zero) { Direction.Normalize(); }
                             Direction *= rand.Next(0, 3);
                             RandomMovementCount = rand.Next(25, 100);
                         }
