@@ -341,7 +341,7 @@ namespace Avatar_Jetpack
             {
                 // Next(700,701) always returns 700. Players are stacked by index at y = 100, 225,
                 // 350 and 475.
-                Players[i].Position = new Vector2(BackgroundManager.rand.Next(700,701), (float)(int)Players[i].Index * 125 + 100);
+                Players[i].Position = new Vector2(BackgroundManager.rand.Next(700,701), (int)Players[i].Index * 125 + 100);
                 Players[i].DesiredPosition = Players[i].Position;
             }
             FatManager.PurgeMasterMind();

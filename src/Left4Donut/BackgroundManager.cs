@@ -112,7 +112,7 @@ namespace Left4Donut
                         // Objects are assigned to a screen slice by world X. With MapWidth 1280,
                         // pixel x = 200 is world X 2000 and goes to slice 1. A map wider than
                         // NumberOfScreens * MapWidth / 10 indexes past the slice list.
-                        tempGOM[(int)((float)(x * 10) / Game1.GameHelper.MapWidth)].AddObject(new Vector2((x * 10), (y * 10)), data);
+                        tempGOM[x * 10 / Game1.GameHelper.MapWidth].AddObject(new Vector2((x * 10), (y * 10)), data);
                     }
                     DataMap[x, y] = colorData[x + y * Map.Width].R;
                     AreaMap[x, y] = colorData[x + y * Map.Width].B;
@@ -124,17 +124,17 @@ namespace Left4Donut
                     // flagged true.
                     if (powerUpdata < 200)
                     {
-                        tempGOM[(int)((float)(x * 10) / Game1.GameHelper.MapWidth)].AddPowerUp(new Vector2(x * 10, y * 10), powerUpdata);
+                        tempGOM[x * 10 / Game1.GameHelper.MapWidth].AddPowerUp(new Vector2(x * 10, y * 10), powerUpdata);
                         switch (powerUpdata)
                         {
                             case 90:
-                                tempGOM[(int)((float)(x * 10) / Game1.GameHelper.MapWidth)].AddInteractiveObject(new SafeHouse(new Vector2(x*10,y*10)), false);
+                                tempGOM[x * 10 / Game1.GameHelper.MapWidth].AddInteractiveObject(new SafeHouse(new Vector2(x*10,y*10)), false);
                                 break;
                             case 120:
-                                tempGOM[(int)((float)(x * 10) / Game1.GameHelper.MapWidth)].AddInteractiveObject(new Turret(new Vector2(x * 10, y * 10)), false);
+                                tempGOM[x * 10 / Game1.GameHelper.MapWidth].AddInteractiveObject(new Turret(new Vector2(x * 10, y * 10)), false);
                                 break;
                             case 150:
-                                tempGOM[(int)((float)(x * 10) / Game1.GameHelper.MapWidth)].AddInteractiveObject(new ClimaxActivator(new Vector2(x * 10, y * 10)), true);
+                                tempGOM[x * 10 / Game1.GameHelper.MapWidth].AddInteractiveObject(new ClimaxActivator(new Vector2(x * 10, y * 10)), true);
                                 break;
                         }
                         
@@ -150,7 +150,7 @@ namespace Left4Donut
         /// </summary>
         public void Update(Camera cam)
         {
-            XCenter = (int)((float)cam.Position.X / Game1.GameHelper.MapWidth);
+            XCenter = (int)(cam.Position.X / Game1.GameHelper.MapWidth);
             XMin = Math.Max(XCenter - 1, 0);
             XMax = Math.Min(XCenter + 1, Game1.GameHelper.NumberOfScreens - 1);
             for (int i = XMin; i <= XMax; i++)

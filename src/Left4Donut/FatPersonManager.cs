@@ -121,7 +121,7 @@ namespace Left4Donut
 						MainGame.bPExplosionManger.AddPartExplosion(FatPeople[i].Position);
 						// A full alpha shows the sauce overlay at full strength; DrawHUD then
 						// fades it a little each frame.
-						SauceColor.A = (byte)255;
+						SauceColor.A = 255;
 								break;
 							default:
 								break;
@@ -181,7 +181,7 @@ namespace Left4Donut
 								MainGame.bPExplosionManger.AddPartExplosion(FatPeople[i].Position);
 								MainGame.bPExplosionManger.AddPartExplosion(FatPeople[i].Position);
 								Notification.AddNote(MainGame.Players[FatPeople[i].LastHitIndex].Name + " Killed Hungry Hungry Sumo", Color.Green);
-								SauceColor.A = (byte)255;
+								SauceColor.A = 255;
 								break;
 							default:
 								break;

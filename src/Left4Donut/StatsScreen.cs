@@ -134,7 +134,7 @@ namespace Left4Donut
             {
                 // Line i is placed at i * scale * 200 pixels below the title. With a scale of 0.5
                 // the rows are spaced 100 pixels apart, starting at 100.
-                Sprite.DrawString(GlobalResourceLibrary.Font, Strings[i].text, TextPosition + ((float)i * (Strings[i].Scale) * TextOffset), Strings[i].color, 0, Vector2.Zero, Strings[i].Scale, SpriteEffects.None, 0);
+                Sprite.DrawString(GlobalResourceLibrary.Font, Strings[i].text, TextPosition + i * Strings[i].Scale * TextOffset, Strings[i].color, 0, Vector2.Zero, Strings[i].Scale, SpriteEffects.None, 0);
             }
             Sprite.End();
         }

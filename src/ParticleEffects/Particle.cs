@@ -52,14 +52,14 @@ namespace ParticleEffects
             fScale = 0.1f;
             // Growth per update is 0 to 0.009; particles can be reused through Initialize without
             // a new load.
-            fScaleDelta = (float)rnd.Next(0, 10) / 1000f;
+            fScaleDelta = rnd.Next(0, 10) / 1000f;
             fRotation = 0f;
             fRotationDelta = 0f;
             dTimeBegin = gameTime.TotalGameTime.TotalMilliseconds;
 
             // The lifetime is 200 to 499 milliseconds, and opacity falls linearly from 1 to 0 over
             // it.
-            dTimeToLive = (double)rnd.Next(200, 500);
+            dTimeToLive = rnd.Next(200, 500);
 
             v2Heading = V2Dir;
             

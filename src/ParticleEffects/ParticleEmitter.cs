@@ -53,7 +53,7 @@ namespace ParticleEffects
             {
                 if (Active)
                 {  
-                    if ((uint)particle.Count < iMaxParticles)
+                    if (particle.Count < iMaxParticles)
                     {
                         //Create a new particle 
                         Particle p = new Particle(Content, gameTime, DesiredPosition, ref inVelocty);

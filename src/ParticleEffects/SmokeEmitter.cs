@@ -53,7 +53,7 @@ namespace ParticleEffects
                     return;
                 }
             }
-            if ((uint)particle.Count < iMaxParticles)
+            if (particle.Count < iMaxParticles)
             {
                 particle.Add(new SmokeParticle(Content, gameTime, pos, ref inVelocty));
             }

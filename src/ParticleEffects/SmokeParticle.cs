@@ -66,7 +66,7 @@ namespace ParticleEffects
             // Set To A Random Rotation
             fRotation = (float)(rnd.Next(0, 360)*Math.PI/180);
             // Spin per update ranges from -0.01 to 0.0099 radians.
-            fRotationDelta = (float)((rnd.Next(0, 200) - 100.0f) / 10000.0f);
+            fRotationDelta = (rnd.Next(0, 200) - 100.0f) / 10000.0f;
 
             // Set the Timers
             dTimeBegin = gameTime.TotalGameTime.TotalMilliseconds;

@@ -24,7 +24,7 @@ namespace Left4Donut.Effects
             PresentationParameters pp = device.PresentationParameters;
             // The target matches the back buffer size and format so the baked texture can be drawn
             // full-screen.
-            BackgroundRender = new RenderTarget2D(device, (int)(pp.BackBufferWidth), (int)(pp.BackBufferHeight),
+            BackgroundRender = new RenderTarget2D(device, pp.BackBufferWidth, pp.BackBufferHeight,
                 false, device.DisplayMode.Format, DepthFormat.None, pp.MultiSampleCount, RenderTargetUsage.PreserveContents);
         }
 

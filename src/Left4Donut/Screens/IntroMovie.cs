@@ -242,7 +242,7 @@ namespace Left4Donut.Screens
 
             if (!StaticMovie.done)
             {
-                Sprite.Draw(StaticMovie.Sprite, StaticMovie.destinationRect, new Rectangle?(StaticMovie.sourceRect), new Color(Color.White, StaticAlpha));
+                Sprite.Draw(StaticMovie.Sprite, StaticMovie.destinationRect, StaticMovie.sourceRect, new Color(Color.White, StaticAlpha));
             }
 
             Sprite.Draw(TitleScreen, Vector2.Zero, new Color(Color.White, TitleScreenAlpha));

@@ -250,7 +250,7 @@ namespace Avatar_Jetpack.GameScreens.MenuScreens
                     {
                         // Math.Min always yields 1270 here, so this side always spawns at x =
                         // 1270.
-                        MainGame.FatManager.FatPeople.Add(new FatPerson(new Vector2(Math.Min(1270,((int)800 * 32)), rand.Next(50, 670)), 8, FatPerson.FatPersonState.Charge));
+                        MainGame.FatManager.FatPeople.Add(new FatPerson(new Vector2(Math.Min(1270, 800 * 32), rand.Next(50, 670)), 8, FatPerson.FatPersonState.Charge));
                     }
                     SpeedCount = 0;
                 }
