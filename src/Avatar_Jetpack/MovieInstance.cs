@@ -173,8 +173,7 @@ namespace Avatar_Jetpack
         }
         private void UpdateFilm(GameTime gameTime)
         {
-            float elapsed = (float)gameTime.ElapsedGameTime.TotalMilliseconds;
-            timer += elapsed;
+            timer += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
             // Only one frame advances per call however much time passed, and the leftover time is
             // discarded, so long frames slow the animation down.
             if (timer > interval)

@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework;
-using Left4Donut;
 
 namespace Avatar_Jetpack
 {
@@ -49,7 +48,6 @@ namespace Avatar_Jetpack
             KS = Keyboard.GetState();
             MLS = MS;
             MS = Mouse.GetState();
-            if (Game1.EverythingLoaded) { }
         }
 
         /// <summary>

@@ -301,8 +301,7 @@ namespace Left4Donut
                 PurgeMasterMind();
                 purgeCount = 0;
             }
-            Player p = MainGame.Players[0];
-            int playerPosX = (int)p.Position.X;
+            int playerPosX = (int)MainGame.Players[0].Position.X;
             #region Climaxing
             // During the hold-out every player is pulled into a turret until ClimaxCount runs past
             // zero.

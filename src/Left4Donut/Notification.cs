@@ -53,10 +53,9 @@ namespace Left4Donut
         {
             for (int i = 0; i < Notes.Count; i++)
             {
-                Note Temp = Notes[i];
                 // Removing at index i skips the next note for one frame. Any note past the third
                 // is dropped, so at most three stay on screen.
-                if (Temp.LifeTime-- < 0 || i > 2)
+                if (Notes[i].LifeTime-- < 0 || i > 2)
                 {
                     Notes.RemoveAt(i);
                 }

@@ -60,7 +60,7 @@ namespace Left4Donut.Screens
         /// its position.
         /// </summary>
         Vector2 RedOrigin = new Vector2(352.5f, 352.5f);
-        float RedScale = new float();
+        float RedScale = 0;
         Vector2 RedPosition = new Vector2(600, 450);
         Vector2 RedPosition1 = new Vector2(875, 250);
         Vector2 RedPosition2 = new Vector2(350, 175);
@@ -145,17 +145,12 @@ namespace Left4Donut.Screens
                 FirstRun = false;
             }
 
-            Vector2 CharPosition = Vector2.Zero;
-
          
 
             
             if (!StaticMovie.done)
             {
                 StaticMovie.Update(gameTime);
-            }
-            else
-            {
             }
 
             // Counts are in Update calls. Static fades after 350 calls and loses 5 alpha per call,
