@@ -48,7 +48,7 @@ namespace Left4Donut
                 {
                     // Enemies are placed anywhere across the column's 1280 pixels, with y between
                     // 50 and 669.
-                    FatPeople.Add(new FatPerson(new Vector2(x * 1280 + BackgroundManager.rand.Next(1280), BackgroundManager.rand.Next(50,670)), FatPersonHealth + Game1.GameHelper.level, FatPerson.FatPersonState.idle));
+                    FatPeople.Add(new FatPerson(new Vector2(x * Game1.GameHelper.MapWidth + BackgroundManager.rand.Next(Game1.GameHelper.MapWidth), BackgroundManager.rand.Next(50,670)), FatPersonHealth + Game1.GameHelper.level, FatPerson.FatPersonState.idle));
                 }                        
             }
 
@@ -58,7 +58,7 @@ namespace Left4Donut
             int lanterncount = BackgroundManager.rand.Next(0, 5);
             for (int i = 0; i < lanterncount; i++)
             {
-                lanterns.Add(new Lantern(new Vector2(x * 1280 + BackgroundManager.rand.Next(1280), BackgroundManager.rand.Next(50, 670))));
+                lanterns.Add(new Lantern(new Vector2(x * Game1.GameHelper.MapWidth + BackgroundManager.rand.Next(Game1.GameHelper.MapWidth), BackgroundManager.rand.Next(50, 670))));
             }
         }
         /// <summary>

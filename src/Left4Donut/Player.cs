@@ -377,9 +377,9 @@ namespace Left4Donut
             }
             this.Rotation = GetRotation(ref DesiredDirection);
             
-            // 0.785... is pi/4. Right is a 15-unit offset rotated 45 degrees from the facing, and
-            // it shifts the muzzle to the side of the sprite.
-            RightRotation = Rotation-.7853981633974F;
+            // Right is a 15-unit offset rotated 45 degrees from the facing, and it shifts the
+            // muzzle to the side of the sprite.
+            RightRotation = Rotation - MathHelper.PiOver4;
             Right = Vector2.Normalize(new Vector2((float)Math.Cos(RightRotation), (float)Math.Sin(RightRotation)))*15;
             // This overwrites the MuzzlePosition computed earlier in Update, so the earlier value
             // only lasts until this point in the frame.

@@ -70,19 +70,19 @@ namespace Left4Donut
 
             MachineGunInstance[0] = MachineGun.CreateInstance();
             MachineGunInstance[0].IsLooped = false;
-            MachineGunInstance[0].Volume = .25f;
+            MachineGunInstance[0].Volume = weaponVol;
 
             MachineGunInstance[1] = MachineGun.CreateInstance();
             MachineGunInstance[1].IsLooped = false;
-            MachineGunInstance[1].Volume = .25f;
+            MachineGunInstance[1].Volume = weaponVol;
 
             MachineGunInstance[2] = MachineGun.CreateInstance();
             MachineGunInstance[2].IsLooped = false;
-            MachineGunInstance[2].Volume = .25f;
+            MachineGunInstance[2].Volume = weaponVol;
 
             MachineGunInstance[3] = MachineGun.CreateInstance();
             MachineGunInstance[3].IsLooped = false;
-            MachineGunInstance[3].Volume = .25f;
+            MachineGunInstance[3].Volume = weaponVol;
 
             FlameThrowerInstance = FlameThrower.CreateInstance();
             FlameThrowerInstance.IsLooped = false;
