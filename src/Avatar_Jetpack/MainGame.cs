@@ -111,13 +111,13 @@ namespace Avatar_Jetpack
 
                 weaponManager.Update(gameTime, camera);
                 // Only change camera based on human players
-                float FurthestX = 1000000, FartherestX = 0;
+                float minX = 1000000, maxX = 0;
                 for (int i = 0; i < Players.Count; ++i)
                 {
-                    if (!Players[i].AI && Players[i].Position.X < FurthestX)
-                        FurthestX = Players[i].Position.X;
-                    if (!Players[i].AI && Players[i].Position.X > FartherestX)
-                        FartherestX = Players[i].Position.X;
+                    if (!Players[i].AI && Players[i].Position.X < minX)
+                        minX = Players[i].Position.X;
+                    if (!Players[i].AI && Players[i].Position.X > maxX)
+                        maxX = Players[i].Position.X;
                 }
                 // While climaxing on odd levels the camera sits 1000 left of the players' midpoint
                 // instead of 640. For a midpoint of 5000 that gives 4000 rather than 4360.
@@ -125,16 +125,16 @@ namespace Avatar_Jetpack
                 {
                     if (Game1.GameHelper.level % 2 != 0)
                     {
-                        camera.DesiredPosition.X = (FurthestX + FartherestX) / 2 - 1000;
+                        camera.DesiredPosition.X = (minX + maxX) / 2 - 1000;
                     }
                     else
                     {
-                        camera.DesiredPosition.X = (FurthestX + FartherestX) / 2 - 640;
+                        camera.DesiredPosition.X = (minX + maxX) / 2 - 640;
                     }
                 }
                 else
                 {
-                    camera.DesiredPosition.X = (FurthestX + FartherestX) / 2 - 640;
+                    camera.DesiredPosition.X = (minX + maxX) / 2 - 640;
                 }
                 // The camera must update before the managers below, which read it this frame.
                 camera.Update();

@@ -14,7 +14,7 @@ namespace Left4Donut
 
         private Vector2 Offset;
         private Rectangle SourceRectangle;
-        private Rectangle IdleSourceRectangle;
+        private Rectangle ChargeSourceRectangle;
 
         int PositionChangeCount = 0;
 
@@ -33,7 +33,7 @@ namespace Left4Donut
         public FatPerson(Vector2 Position, int health, FatPersonState state):base(Position, new Vector2(1,-1))
         {
             this.SourceRectangle = new Rectangle(0, 0, 75, 75);
-            this.IdleSourceRectangle = new Rectangle(0, 75, 75, 75);
+            this.ChargeSourceRectangle = new Rectangle(0, 75, 75, 75);
             
             // Integer division makes the draw origin (37, 37), the centre of a 75-pixel frame.
             this.Offset= new Vector2(SourceRectangle.Width/2, SourceRectangle.Height/2);
@@ -89,7 +89,7 @@ namespace Left4Donut
             }
             else
             {
-                sprite.Draw(GlobalResourceLibrary.EnemyImage, this.Position - camera.Position, IdleSourceRectangle, Color.White, Rotation + MathHelper.Pi, Offset, 1.0f, SpriteEffects.None, 0);
+                sprite.Draw(GlobalResourceLibrary.EnemyImage, this.Position - camera.Position, ChargeSourceRectangle, Color.White, Rotation + MathHelper.Pi, Offset, 1.0f, SpriteEffects.None, 0);
             }
             base.Draw(sprite, camera);
         }

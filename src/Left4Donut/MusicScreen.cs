@@ -10,12 +10,12 @@ namespace Left4Donut
     /// </summary>
     public class MusicScreen : GameScreen
     {
-        Texture2D Advertisement;
+        Texture2D BackgroundTexture;
 
         public override void LoadContent(ContentManager Content)
         {
             // Drawn at the origin unscaled, so the image must be sized to the screen.
-            Advertisement = Content.Load<Texture2D>("GameScreens/SongCredits");
+            BackgroundTexture = Content.Load<Texture2D>("GameScreens/SongCredits");
         }
 
         public override void Update(GameTime gameTime)
@@ -29,7 +29,7 @@ namespace Left4Donut
         public override void Draw(GameTime gameTime, SpriteBatch Sprite)
         {
             Sprite.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
-            Sprite.Draw(Advertisement, Vector2.Zero, Color.White);
+            Sprite.Draw(BackgroundTexture, Vector2.Zero, Color.White);
             Sprite.End();
         }
     }
