@@ -81,11 +81,11 @@ namespace Avatar_Jetpack
             Players = new List<Player>();
 
             //Local Players
-            Players.Add(new Player(Microsoft.Xna.Framework.PlayerIndex.One));
+            Players.Add(new Player(PlayerIndex.One));
             // Player One uses the one-argument constructor; the other three pass an extra 0.
-            Players.Add(new Player(Microsoft.Xna.Framework.PlayerIndex.Two, 0));
-            Players.Add(new Player(Microsoft.Xna.Framework.PlayerIndex.Three, 0));
-            Players.Add(new Player(Microsoft.Xna.Framework.PlayerIndex.Four, 0));
+            Players.Add(new Player(PlayerIndex.Two, 0));
+            Players.Add(new Player(PlayerIndex.Three, 0));
+            Players.Add(new Player(PlayerIndex.Four, 0));
         }
 
         public override void Update(GameTime gameTime)

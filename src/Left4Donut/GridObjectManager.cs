@@ -89,7 +89,7 @@ namespace Left4Donut
             Vector2[] slideVectors = new Vector2[4];
             // Even levels and odd levels use different colour codes and a different sheet layout.
             // A code that does not match leaves Source empty, but the object is still added.
-            if (Left4Donut.Game1.GameHelper.level % 2 == 0)
+            if (Game1.GameHelper.level % 2 == 0)
             {
                 switch (GValue)
                 {

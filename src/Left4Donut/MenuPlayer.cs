@@ -215,7 +215,7 @@ namespace Left4Donut
             }
         }
 
-        public override void Draw(Microsoft.Xna.Framework.Graphics.SpriteBatch sprite, Camera camera)
+        public override void Draw(SpriteBatch sprite, Camera camera)
         {
             sprite.Draw(GlobalResourceLibrary.Rings, Position - camera.Position, RingRectangle, Color.White, 0f, WeaponManager.RingOrigin, 1f, SpriteEffects.None, 0f);
             // A half-turn is added because the sprite art faces the opposite way to the rotation

@@ -69,7 +69,7 @@ namespace Left4Donut
                     // climax finishes.
                     if(Vector2.Distance(Position,playList[i].Position)<1000)
                     {  
-                        if(!Avatar_Jetpack.MainGame.FatManager.ClimaxFinished)
+                        if(!MainGame.FatManager.ClimaxFinished)
                            playList[i].TurretClose = true;
                         else
                             playList[i].TurretClose =false;

@@ -60,7 +60,7 @@ namespace Left4Donut
             }
         }
 
-        public virtual void Update(Camera camera, System.Collections.Generic.List<MenuPlayer> Players)
+        public virtual void Update(Camera camera, List<MenuPlayer> Players)
         {
         }
 

@@ -27,7 +27,7 @@ namespace Avatar_Jetpack.GameScreens.MenuScreens
         {
             // Leaves when B is pressed, and leaves on its own once the game is no longer a trial,
             // for example right after a purchase.
-            if (Left4Donut.Game1.GameHelper.CheckInput(Buttons.B) || !Guide.IsTrialMode)
+            if (Game1.GameHelper.CheckInput(Buttons.B) || !Guide.IsTrialMode)
             {
                 FadeTransition.ActivateBack();
             }

@@ -38,7 +38,7 @@ namespace Avatar_Jetpack.GameScreens.MenuScreens
         private Texture2D MainMenuBackground;
         private Texture2D MainMenuForeground;
         private int MaxFatPeople =200;
-        System.Random rand = new System.Random();
+        Random rand = new Random();
         private int SpeedCount = 0;
 
         #region Loading Stuff
@@ -157,7 +157,7 @@ namespace Avatar_Jetpack.GameScreens.MenuScreens
                         }
                         else //if Trial mode
                         {
-                            GameScreens.MenuScreens.BuyScreen.QuitMode = false;
+                            BuyScreen.QuitMode = false;
                             FadeTransition.Activate(Game1.buyScreen);
                         }
                         break;
@@ -178,7 +178,7 @@ namespace Avatar_Jetpack.GameScreens.MenuScreens
                         }
                         else
                         {
-                            GameScreens.MenuScreens.BuyScreen.QuitMode = true;
+                            BuyScreen.QuitMode = true;
                             FadeTransition.Activate(Game1.buyScreen);
                         }
                         break;

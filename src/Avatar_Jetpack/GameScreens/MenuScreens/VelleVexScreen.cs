@@ -23,7 +23,7 @@ namespace Avatar_Jetpack.GameScreens.MenuScreens
             BoxManager = new BoxArtManager(Content);
         }
 
-        public override void Update(Microsoft.Xna.Framework.GameTime gameTime)
+        public override void Update(GameTime gameTime)
         {
             // Layout runs before input, so a change made this frame only takes effect on the next
             // frame.
@@ -63,7 +63,7 @@ namespace Avatar_Jetpack.GameScreens.MenuScreens
             }
         }
 
-        public override void Draw(Microsoft.Xna.Framework.GameTime gameTime, SpriteBatch Sprite)
+        public override void Draw(GameTime gameTime, SpriteBatch Sprite)
         {
             Sprite.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
             Sprite.Draw(Background, Vector2.Zero, Color.White);
